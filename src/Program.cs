@@ -8,7 +8,10 @@ namespace OneNightTwoCrazies
         static void Main()
         {
             using (var game = new Game1())
+            {
+                game.Components.Add(new VirtualGamePad(game));
                 game.Run();
+            }
         }
     }
 }
