@@ -994,6 +994,16 @@ namespace OneNightTwoCrazies
                                                 ej_decide = 0;
                                                 ej_room = r.Next(0, 7);
                                                 sounds[2].Play();
+
+                                                if (ej_room == chris_room)
+                                                {
+                                                    ej_room = chris_room + 1;
+                                                }
+
+                                                if (ej_room == 7)
+                                                {
+                                                    ej_room = 0;
+                                                }
                                             }
                                             else
                                             {
