@@ -1,10 +1,7 @@
-using System;
-
 namespace OneNightTwoCrazies
 {
     public static class Program
     {
-        [STAThread]
         static void Main()
         {
             using (var game = new Game1())

@@ -15,7 +15,7 @@ namespace OneNightTwoCrazies.Tests
     /// DISPLAY. A script steps once a frame, after Game1 has updated and drawn it: each value it
     /// yields ends a frame, and a yielded IEnumerable runs in its place. All games run on one
     /// thread, since MonoGame ties its graphics to the first thread that uses them, and none is
-    /// disposed (see PLATFORM.md).
+    /// disposed: a game made after another was disposed crashed in Mesa's GLX.
     /// </summary>
     public static class Play
     {
