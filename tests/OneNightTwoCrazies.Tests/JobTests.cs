@@ -16,8 +16,8 @@ namespace OneNightTwoCrazies.Tests
     public class JobTests
     {
         // The middle of the camera feed on the desk, and the placeholder colours drawn there.
-        public const int Camera = 149 * 800 + 413;
-        public static readonly Color Static = new Color(160, 160, 160), Room = new Color(40, 40, 40);
+        const int Camera = 149 * 800 + 413;
+        static readonly Color Static = new Color(160, 160, 160), Room = new Color(40, 40, 40);
 
         static bool Red(Color c) => c.R > 200 && c.G < 50 && c.B < 50;
 
@@ -247,7 +247,7 @@ namespace OneNightTwoCrazies.Tests
         }
 
         // The house map: where one step from each camera room can lead. 8 is the door.
-        public static readonly Dictionary<int, int[]> Map = new Dictionary<int, int[]>
+        static readonly Dictionary<int, int[]> Map = new Dictionary<int, int[]>
         {
             [0] = new[] { 5, 1 }, [1] = new[] { 8, 2, 0 }, [2] = new[] { 1 }, [3] = new[] { 5, 4 },
             [4] = new[] { 6, 3 }, [5] = new[] { 0, 6, 3, 8 }, [6] = new[] { 4, 5 },
@@ -277,7 +277,8 @@ namespace OneNightTwoCrazies.Tests
                 Assert.Equal(751, Get<int>(g, "time_before_game"));
                 Assert.True(g.ej_inside);
 
-                // Night 3: both move every 501 frames; hold the door and watch them.
+                // Night 3 tunes both alike: a move every 501 frames, 400 at the door. Hold the
+                // door and watch them.
                 yield return Turn(pad);
                 pad.Set(Buttons.A, true);
                 int moves = 0, bounces = 0;
@@ -287,14 +288,15 @@ namespace OneNightTwoCrazies.Tests
                     var ej = (room: g.ej_room, decide: g.ej_decide, kill: g.ej_kill);
                     yield return null;
                     Assert.NotEqual(g.chris_room, g.ej_room);
-                    bool chrisBounced = Step(chris, g.chris_room, g.chris_decide, g.chris_kill, g.ej_room, false);
-                    Step(ej, g.ej_room, g.ej_decide, g.ej_kill, g.chris_room, chrisBounced);
+                    bool chrisBounced = Step(chris, g.chris_room, g.chris_decide, g.chris_kill, false);
+                    Step(ej, g.ej_room, g.ej_decide, g.ej_kill, chrisBounced);
                 }
                 Assert.True(moves >= 4);
                 Assert.True(bounces > 0);
 
-                // Checks one intruder's frame, and says whether it was sent back from the door.
-                bool Step((int room, int decide, int kill) was, int room, int decide, int kill, int other, bool otherBounced)
+                // Checks one intruder's frame, and says whether it was sent back from the door. One
+                // sent back onto the other's room steps the other on, off the map.
+                bool Step((int room, int decide, int kill) was, int room, int decide, int kill, bool otherBounced)
                 {
                     if (room == was.room)
                     {
