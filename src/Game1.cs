@@ -995,6 +995,9 @@ namespace OneNightTwoCrazies
                                                 ej_room = r.Next(0, 7);
                                                 sounds[2].Play();
 
+                                                // If the new room is Chris's, EJ steps on to the
+                                                // next index, as in the block above, and 7 wraps
+                                                // to 0.
                                                 if (ej_room == chris_room)
                                                 {
                                                     ej_room = chris_room + 1;
