@@ -1704,16 +1704,16 @@ namespace OneNightTwoCrazies
             {
                 if (ej_room == 1)
                 {
-                    int rande = r.Next(0, 3);
-                    if (rande == 0)
+                    int rando = r.Next(0, 3);
+                    if (rando == 0)
                     {
                         ej_room = 8;
                     }
-                    if (rande == 1)
+                    if (rando == 1)
                     {
                         ej_room = 2;
                     }
-                    if (rande == 2)
+                    if (rando == 2)
                     {
                         ej_room = 0;
                     }
@@ -1755,20 +1755,20 @@ namespace OneNightTwoCrazies
                             {
                                 if (ej_room == 5)
                                 {
-                                    int randi = r.Next(0, 5);
-                                    if (randi == 0)
+                                    int rando = r.Next(0, 5);
+                                    if (rando == 0)
                                     {
                                         ej_room = 0;
                                     }
-                                    if (randi == 1)
+                                    if (rando == 1)
                                     {
                                         ej_room = 6;
                                     }
-                                    if (randi == 2)
+                                    if (rando == 2)
                                     {
                                         ej_room = 3;
                                     }
-                                    if (randi >= 3)
+                                    if (rando >= 3)
                                     {
                                         ej_room = 8;
                                     }
