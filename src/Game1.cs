@@ -1728,8 +1728,7 @@ namespace OneNightTwoCrazies
                     {
                         if (ej_room == 3)
                         {
-                            Random ran = new Random();
-                            if (ran.Next(0, 2) == 0)
+                            if (new Random().Next(0, 2) == 0)
                             {
                                 ej_room = 5;
                             }
@@ -2419,7 +2418,7 @@ namespace OneNightTwoCrazies
             {
                 time_before_game_amount = 300;
                 end_game_time_amount = 6300;
-                lose_sanity = .04f + (float)level * .001f;
+                lose_sanity = .04f + level * .001f;
                 chris_kill_amount = 250 - level;
                 chris_decide_amount = 250 - level;
                 chris_moves = 1;
