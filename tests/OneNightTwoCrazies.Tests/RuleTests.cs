@@ -5,7 +5,7 @@ using static OneNightTwoCrazies.Tests.Play;
 
 namespace OneNightTwoCrazies.Tests
 {
-    /// <summary>The rules the jobs rest on, each path once.</summary>
+    /// <summary>The rules that play rests on, each path once.</summary>
     public class RuleTests
     {
         [Fact]

@@ -13,7 +13,7 @@ using static OneNightTwoCrazies.Tests.Play;
 namespace OneNightTwoCrazies.Tests
 {
     /// <summary>One test for each thing a player does or sees, through the running game.</summary>
-    public class JobTests
+    public class GameplayTests
     {
         // The middle of the camera feed on the desk, and the placeholder colours drawn there.
         const int Camera = 149 * 800 + 413;
